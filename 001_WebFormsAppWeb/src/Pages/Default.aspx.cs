@@ -26,7 +26,7 @@ namespace WebFormsAppWeb.Pages
                 sb.Append("<RowLimit>100</RowLimit></View>");
                 CamlQuery cq = new CamlQuery();
                 cq.ViewXml = sb.ToString();
-                ListItemCollection items = lst.GetItems(cq);
+                Microsoft.SharePoint.Client.ListItemCollection items = lst.GetItems(cq);
                 ctx.Load (items);
                 ctx.ExecuteQuery();
 

@@ -1,0 +1,7 @@
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="Errors.aspx.cs" Inherits="ManagedCSOMWeb.Pages.Errors" %>
+<html>
+<body>
+  <form id="form1" runat="server">
+  </form>
+</body>
+</html>
