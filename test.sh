@@ -5,13 +5,13 @@ cd "$(dirname "$0")"
 tmp=$(mktemp -d)
 passed=0
 failed=0
-trap 'kill $(jobs -p); rm -rf "$tmp"' EXIT
+trap 'kill $(jobs -p) 2> /dev/null; rm -rf "$tmp"' EXIT
 
 serve() {
   ./start "$1" "$2" > "$tmp/$1.log" 2>&1 &
   for i in $(seq 120); do
     [ "$(curl -s -o /dev/null -w '%{http_code}' "http://127.0.0.1:$2/none")" = 404 ] && return
-    sleep 1
+    kill -0 $! 2> /dev/null && sleep 1 || break
   done
   echo "$1 did not start:"; cat "$tmp/$1.log"; exit 1
 }
