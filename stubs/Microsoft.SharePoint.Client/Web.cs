@@ -52,12 +52,12 @@ namespace Microsoft.SharePoint.Client {
     public List Add(ListCreationInformation parameters) {
       var list = byTitle[parameters.Title] = new List(Context, parameters.Title);
       list.Properties["Title"] = parameters.Title;
-      list.Description = parameters.Description ?? "";
+      var description = list.Description = parameters.Description ?? "";
       Context.Pending.Add(web => {
         if (Find(web, parameters.Title) != null) {
           throw new ServerException("A list titled '" + parameters.Title + "' already exists.");
         }
-        web.Add(new XElement("List", new XAttribute("Title", parameters.Title), new XAttribute("Description", parameters.Description ?? ""),
+        web.Add(new XElement("List", new XAttribute("Title", parameters.Title), new XAttribute("Description", description),
           new XAttribute("TemplateType", parameters.TemplateType), new XAttribute("QuickLaunchOption", parameters.QuickLaunchOption)));
       });
       return list;
