@@ -32,10 +32,8 @@ namespace ManagedCSOMWeb.Pages {
           using(scope.StartFinally()) {
             // Query
             var list = ctx.Web.Lists.GetByTitle("My List");
-            if (list.Description.Length == 0) {
-              list.Description = "A new description";
-              list.Update();
-            }
+            list.Description = "A new description";
+            list.Update();
           }
         }
         

@@ -31,10 +31,7 @@ namespace Microsoft.SharePoint.Client {
     }
   }
 
-  // keeps one List object per title within a context
   public class ListCollection : ClientObjectCollection<List> {
-    readonly Dictionary<string, List> byTitle = new Dictionary<string, List>();
-
     internal ListCollection(ClientRuntimeContext context) : base(context, web => web) { }
 
     internal static XElement Find(XElement web, string title) {
@@ -42,17 +39,12 @@ namespace Microsoft.SharePoint.Client {
     }
 
     public List GetByTitle(string title) {
-      List list;
-      if (!byTitle.TryGetValue(title, out list)) {
-        list = byTitle[title] = new List(Context, title);
-      }
-      return list;
+      return new List(Context, title);
     }
 
     public List Add(ListCreationInformation parameters) {
-      var list = byTitle[parameters.Title] = new List(Context, parameters.Title);
-      list.Properties["Title"] = parameters.Title;
-      var description = list.Description = parameters.Description ?? "";
+      var list = new List(Context, parameters.Title);
+      var description = parameters.Description ?? "";
       Context.Pending.Add(web => {
         if (Find(web, parameters.Title) != null) {
           throw new ServerException("A list titled '" + parameters.Title + "' already exists.");
