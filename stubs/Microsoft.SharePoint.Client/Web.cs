@@ -43,16 +43,14 @@ namespace Microsoft.SharePoint.Client {
     }
 
     public List Add(ListCreationInformation parameters) {
-      var list = new List(Context, parameters.Title);
-      var description = parameters.Description ?? "";
       Context.Pending.Add(web => {
         if (Find(web, parameters.Title) != null) {
           throw new ServerException("A list titled '" + parameters.Title + "' already exists.");
         }
-        web.Add(new XElement("List", new XAttribute("Title", parameters.Title), new XAttribute("Description", description),
+        web.Add(new XElement("List", new XAttribute("Title", parameters.Title), new XAttribute("Description", parameters.Description ?? ""),
           new XAttribute("TemplateType", parameters.TemplateType), new XAttribute("QuickLaunchOption", parameters.QuickLaunchOption)));
       });
-      return list;
+      return new List(Context, parameters.Title);
     }
 
     internal override void Fill(XElement web) {
