@@ -13,8 +13,8 @@ namespace WebFormsAppWeb.Pages
     {
         protected void Page_Load(object sender, EventArgs e)
         {
-            string hostweburl = Page.Request["SPAppWebUrl"];
-            using (var ctx = new ClientContext(hostweburl))
+            string spAppWebUrl = Page.Request["SPAppWebUrl"];
+            using (var ctx = new ClientContext(spAppWebUrl))
             {
                 ctx.Load(ctx.Web);
                 List lst = ctx.Web.Lists.GetByTitle("Contacts");
