@@ -31,17 +31,15 @@ namespace WebFormsAppWeb.Pages
                 ctx.ExecuteQuery();
 
                 List<Contact> contacts = new List<Contact>();
-                Contact toAdd;
                 foreach (Microsoft.SharePoint.Client.ListItem item in items)
                 {
-                    toAdd = new Contact
+                    contacts.Add(new Contact
                     {
                         Id = item["ID"].ToString(),
                         LastName = item["Title"].ToString(),
                         FirstName = Convert.ToString(item["FirstName"]),
                         WorkPhone = Convert.ToString(item["WorkPhone"])
-                    };
-                    contacts.Add(toAdd);
+                    });
                 }
                 contactsGrid.DataSource = contacts;
                 contactsGrid.DataBind();
