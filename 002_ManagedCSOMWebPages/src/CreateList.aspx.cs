@@ -15,7 +15,7 @@ namespace ManagedCSOMWeb.Pages {
         // create a list and push to server
         var creation = new ListCreationInformation();
         creation.Title = "My List";
-        creation.Description += "A list for use with the Client OM";
+        creation.Description = "A list for use with the Client OM";
         creation.TemplateType = (int)ListTemplateType.GenericList;
         creation.QuickLaunchOption = QuickLaunchOptions.On;
         var list = ctx.Web.Lists.Add(creation);
